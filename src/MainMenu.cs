@@ -7,6 +7,7 @@ public class MainMenu : PelderixAdSdk.PELDERIXNetworkHandlerDelegate
 	public GameObject playButton;
 	public GameObject moreButton;
 	public GameObject rateUsButton;
+	public GameObject gameCenterButton;
 	public GameObject splashDialog;
 	public GameObject loadingDialog;
     
@@ -19,6 +20,7 @@ public class MainMenu : PelderixAdSdk.PELDERIXNetworkHandlerDelegate
 		playButton.GetComponent<DialogButton> ().TouchDown_Click_Event += startGame;
 		moreButton.GetComponent<DialogButton> ().TouchDown_Click_Event += moreGame;
 		rateUsButton.GetComponent<DialogButton> ().TouchDown_Click_Event += RateUS;
+		gameCenterButton.GetComponent<DialogButton> ().TouchDown_Click_Event += GameCenter;
 
 	     if(PlayerPrefs.GetInt("FirstRun") == 1){
 

@@ -1,0 +1,24 @@
+// Stand-in for the Chartboost ad service: an interstitial is cached per location, then shown once.
+using System;
+using System.Collections.Generic;
+
+namespace ChartboostSDK
+{
+	public class CBLocation
+	{
+		public static readonly CBLocation Default = new CBLocation();
+	}
+
+	public static class Chartboost
+	{
+		static readonly HashSet<CBLocation> cached = new HashSet<CBLocation>();
+
+		public static bool hasInterstitial(CBLocation location) { return cached.Contains(location); }
+		public static void cacheInterstitial(CBLocation location) { cached.Add(location); }
+
+		public static void showInterstitial(CBLocation location)
+		{
+			if (cached.Remove(location)) Console.WriteLine("Chartboost interstitial shown");
+		}
+	}
+}
