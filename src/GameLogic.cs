@@ -33,6 +33,8 @@ public class GameLogic : MonoBehaviour {
 			// One prefab spawns every 10 frames in list order, so the spawn pace depends on frame
 			// rate.
 			obj = (GameObject)Instantiate(prefebList[nowCreated],prefebList[nowCreated].transform.position,prefebList[nowCreated].transform.rotation);
+			// The copy takes its prefab's place, so the loop below moves what was spawned.
+			prefebList[nowCreated] = obj;
 			nowCreated++;
 		}
 
@@ -47,7 +49,7 @@ public class GameLogic : MonoBehaviour {
 			// many entries as prefebList.
 			percentageList[i] = percentageList[i]+speed;
 			iTween.PutOnPath(prefebList[i], selectedPath, percentageList[i]);
-			transform.LookAt(iTween.PointOnPath(selectedPath, percentageList[i]+speedtoAdded));
+			prefebList[i].transform.LookAt(iTween.PointOnPath(selectedPath, percentageList[i]+speedtoAdded));
 	}
 }
 }

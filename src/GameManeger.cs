@@ -22,7 +22,7 @@ public class GameManeger : MonoBehaviour {
 	public AudioClip deadSound;
 	public AudioClip levelCompSound;
 	public GameObject textofPoints;
-	float minutes;
+	float minutes = 1;
 	float seconds;
 	float miliseconds;
 	
@@ -30,7 +30,7 @@ public class GameManeger : MonoBehaviour {
 	bool playOnce = true;
 	bool killedPlayer = true;
 	int timer ;
-	int tempTime;
+	int tempTime = 60;
 	string levelName = "Level_1";
 	
 	void Start () 

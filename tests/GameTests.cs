@@ -163,11 +163,17 @@ public class GameTests
 		Assert.Equal(-4f, shape.position.x, 3);
 	}
 
-	[Fact]
-	public void RoundCountsDownFromAMinuteAndShowsThePoints()
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void RoundCountsDownFromAMinuteAndShowsThePoints(int levelNo)
 	{
 		AS_Bullet.oldPoints = 9;
-		Play(3);
+		Example.Start();
+		var build = Engine.scenes["level_6"];
+		Engine.scenes["level_6"] = () => { build(); GameObject.Find("GameManeger").GetComponent<GameManeger>().levelNo = levelNo; };
+		Run("click playButton", "wait 3");
+		Assert.NotNull(GameObject.Find("timerDialog"));
 		Assert.Equal("0:57", Text("gameTimer"));
 		Assert.Equal("0", Text("textofPoints"));
 		Assert.Equal(1f, Time.timeScale);
@@ -232,7 +238,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void SpawnerCopiesOneObjectEvery10FramesAndMovesTheListAlongThePath()
+	public void SpawnerCopiesOneObjectEvery10FramesAndMovesTheCopiesAlongThePath()
 	{
 		Play(0.2f);
 		Assert.Single(Names(), n => n.EndsWith("(Clone)"));
@@ -240,8 +246,8 @@ public class GameTests
 		Assert.Equal(3, Names().Count(n => n.EndsWith("(Clone)")));
 		var spawner = Get<GameLogic>("GameLogic");
 		Assert.True(spawner.percentageList[0] > spawner.percentageList[2] && spawner.percentageList[2] > 0);
-		Assert.Equal(iTween.PointOnPath(spawner.selectedPath, spawner.percentageList[0]).ToString(), GameObject.Find("enemy0").transform.position.ToString());
-		Assert.NotEqual(0f, spawner.transform.rotation.eulerAngles.y);
+		Assert.Equal(iTween.PointOnPath(spawner.selectedPath, spawner.percentageList[0]).ToString(), GameObject.Find("enemy0(Clone)").transform.position.ToString());
+		Assert.NotEqual(0f, GameObject.Find("enemy0(Clone)").transform.rotation.eulerAngles.y);
 	}
 
 	[Fact]
