@@ -52,7 +52,7 @@ public class DialogButton : MonoBehaviour {
 		
 		// Falls back to the object tagged HUDCamera and throws if none exists.
 		if(cam == null)
-			cam = (GameObject.FindGameObjectWithTag("HUDCamera") as GameObject).GetComponent<Camera>();
+			cam = GameObject.FindGameObjectWithTag("HUDCamera").GetComponent<Camera>();
 		
 		
 		
@@ -69,10 +69,10 @@ public class DialogButton : MonoBehaviour {
 		
 		// Resting scale. The press tween subtracts offsetX and offsetY from it, so 1.0 shrinks to
 		// 0.9 by default.
-		px = (float) transform.localScale.x;
-		py = (float) transform.localScale.y;
+		px = transform.localScale.x;
+		py = transform.localScale.y;
 		
-		render = (gameObject.GetComponent<SpriteRenderer>() as SpriteRenderer).renderer as SpriteRenderer;
+		render = gameObject.GetComponent<SpriteRenderer>();
 		
 	}
 	

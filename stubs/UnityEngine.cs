@@ -88,7 +88,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public AudioSource audio { get { return gameObject.GetComponent<AudioSource>(); } }
 		public Camera camera { get { return gameObject.GetComponent<Camera>(); } }
-		public Renderer renderer { get { return gameObject.GetComponent<Renderer>(); } }
 	}
 
 	public class MonoBehaviour : Component
@@ -150,8 +149,7 @@ namespace UnityEngine
 	}
 
 	public class Collider : Component { }
-	public class Renderer : Component { }
-	public class SpriteRenderer : Renderer { public Sprite sprite; }
+	public class SpriteRenderer : Component { public Sprite sprite; }
 	public class Sprite : Object { public Rect rect, textureRect; }
 	public class AudioClip : Object { }
 	public class TextMesh : Component { public string text; }
