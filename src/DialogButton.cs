@@ -108,8 +108,6 @@ public class DialogButton : MonoBehaviour {
 			Ray ray = cam.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 			
-			Vector2 inPutPosition =  new Vector2(Input.mousePosition.x,  Screen.height -  Input.mousePosition.y);
-			
 			// Only Android reads touches; every other platform takes the mouse branch below.
 			if(Application.platform == RuntimePlatform.Android)
 			{
@@ -297,11 +295,8 @@ public class DialogButton : MonoBehaviour {
 		// Width scale is multiplied by (768/1024) * (screen width / height). At 1024x768 it stays
 		// 1.0; at 1920x1080 it becomes 0.75 * 1.778 = 1.333.
 		float cScaleXl = ((cScaleX * DefaultScreenHeight) / DefaultScreenWidth) * currentWidth / currentHeight;
-		float cScaleYl = ((cScaleY * DefaultScreenWidth) / DefaultScreenHeight) * currentWidth / currentHeight;
 		// Applies the same factor to y, so the sprite keeps its proportions.
 		float cScaleYp = (cScaleY * DefaultScreenHeight) / DefaultScreenWidth * currentWidth / currentHeight;
-		float cScaleXp = (cScaleY * DefaultScreenWidth) / DefaultScreenHeight * currentHeight / currentWidth;
-		float cScaleYPortrait = (cScaleY * DefaultScreenHeight) / DefaultScreenWidth * currentHeight / currentWidth;
 		
 		if(MultiresScale)
 		{
