@@ -171,7 +171,7 @@ public class GameTests
 		AS_Bullet.oldPoints = 9;
 		Example.Start();
 		var build = Engine.scenes["level_6"];
-		Engine.scenes["level_6"] = () => { build(); GameObject.Find("GameManeger").GetComponent<GameManeger>().levelNo = levelNo; };
+		Engine.scenes["level_6"] = () => { build(); Get<GameManeger>("GameManeger").levelNo = levelNo; };
 		Run("click playButton", "wait 3");
 		Assert.NotNull(GameObject.Find("timerDialog"));
 		Assert.Equal("0:57", Text("gameTimer"));
